@@ -19,9 +19,7 @@ public class ai_character : MonoBehaviour
         this.anim = (Animator)this.GetComponent("Animator");
         this.left_trans = new Vector3(-415, -35.19231f, -1285);
         this.rite_trans = new Vector3(-343, -35.19231f, -1360);
-        // The name checks are case-sensitive, so "Vincent" with a capital V goes to the right-hand
-        // start point.
-        if (this.gameObject.name == "Alexis" || this.gameObject.name == "vincent")
+        if (this.gameObject.name == "Alexis" || this.gameObject.name == "Vincent")
             this.transform.position = this.left_trans;
         else
             this.transform.position = this.rite_trans;

@@ -6,6 +6,10 @@ public class waypoint : MonoBehaviour
 {
 	public GameObject waypoint_parent;
 
+	public GameObject inner_parent;
+
+	public GameObject outer_parent;
+
 	public float speed;
 
 	private float distance;
@@ -42,6 +46,18 @@ public class waypoint : MonoBehaviour
 			waypoint_transform[i] = waypoint_parent.transform.GetChild(i).transform;
 			i++;
 		}
+	}
+
+	public virtual void set_inner()
+	{
+		waypoint_parent = inner_parent;
+		Awake();
+	}
+
+	public virtual void set_outer()
+	{
+		waypoint_parent = outer_parent;
+		Awake();
 	}
 
 	public virtual void start()

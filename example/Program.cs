@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Host.Start();
+        string line;
+        while (!Engine.quit && (line = Console.ReadLine()) != null)
+            Host.Command(line);
+    }
+}
