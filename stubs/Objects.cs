@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         static int ids;
         internal readonly int id = ++ids;
-        public string name;
+        public virtual string name { get; set; }
 
         public static implicit operator bool(Object o) => o != null;
 
@@ -94,6 +94,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public Renderer renderer => (Renderer)GetComponent(typeof(Renderer));
