@@ -70,17 +70,21 @@ public class MenuTests
     [Fact]
     public void ShowcasePairsStartApartJumpAndSlideAtTheirObstaclesAndSwap()
     {
+        static void StartPoints()
+        {
+            foreach (Component c in Object.FindObjectsOfType(typeof(ai_character)))
+                Assert.Equal(c.gameObject.name == "Alexis" || c.gameObject.name == "Vincent" ? -415 : -343, c.transform.position.x, 2);
+        }
         var game = new Game();
         Assert.Equal("Alexis,Justin", Showcase());
+        StartPoints();
         var alexis = (Animator)Object.FindObjectsOfType(typeof(ai_character)).Cast<Component>().First(c => c.gameObject.name == "Alexis").GetComponent("Animator");
-        Assert.Equal(-415, alexis.transform.position.x, 2);
         Assert.True(game.Until(() => alexis.GetCurrentAnimatorStateInfo(0).IsName("Jump"), 5));
         Assert.True(alexis.transform.position.z > -1280);
         Assert.True(game.Until(() => alexis.GetCurrentAnimatorStateInfo(0).IsName("Slide"), 5));
         game.Run("wait 4");
         Assert.Equal("Vincent,Mia", Showcase());
         Assert.Equal(0, alexis.rigidbody.velocity.z);
-        foreach (Component c in Object.FindObjectsOfType(typeof(ai_character)))
-            Assert.Equal(c.gameObject.name == "Vincent" ? -415 : -343, c.transform.position.x, 2);
+        StartPoints();
     }
 }

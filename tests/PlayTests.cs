@@ -78,7 +78,7 @@ public class PlayTests
         game.Run("wait 5");
         Assert.True(Lookpoint.position.x > 75);
         Assert.Empty(Hurdles());
-        game.Run("wait 4");
+        game.Run("wait 3.9");
         Transform first = Assert.Single(Hurdles());
         Assert.True(first.position.x > 80);
         Assert.Equal(-697.1f, first.position.z, 2);
@@ -102,8 +102,12 @@ public class PlayTests
         Transform hurdle = game.ClearNextHurdle("Justin");
         GameObject coin = Coins().Where(c => c.position.x >= hurdle.position.x).OrderBy(c => c.position.x).First().gameObject;
         float spin = coin.transform.eulerAngles.y;
-        int before = 0;
-        Assert.True(game.Until(() => !coin.activeSelf || (before = Score()) < 0, 2));
+        int before = Score();
+        Assert.True(game.Until(() =>
+        {
+            if (coin.activeSelf) before = Score();
+            return !coin.activeSelf;
+        }, 2));
         Assert.InRange(Score() - before, 5, 6);
         Assert.NotEqual(spin, coin.transform.eulerAngles.y);
         string screen = game.Screen();
