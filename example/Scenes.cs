@@ -142,7 +142,7 @@ public static class Scenes
         Box("ground", new Vector3(750, 673.6f, -697.1f), new Vector3(700, 1, 140), false);
     }
 
-    static GameObject Make(string name, Vector3 position, Transform parent = null)
+    public static GameObject Make(string name, Vector3 position, Transform parent = null)
     {
         var go = new GameObject(name);
         go.transform.parent = parent;

@@ -12,6 +12,7 @@ namespace UnityEngine
         public bool isTrigger;
         internal abstract Vector3 Center { get; }
         internal abstract Vector3 Extents { get; }
+        internal (Vector3 lo, Vector3 hi) Box => (Center - Extents, Center + Extents);
     }
 
     public class BoxCollider : Collider
@@ -66,7 +67,7 @@ namespace UnityEngine
         {
             foreach (var r in Engine.Live<Rigidbody>())
                 r.transform.position += r.velocity * Time.deltaTime;
-            var boxes = Engine.Live<Collider>().Select(c => (c, lo: c.Center - c.Extents, hi: c.Center + c.Extents)).OrderBy(b => b.lo.x).ToList();
+            var boxes = Engine.Live<Collider>().Select(c => (c, c.Box)).Select(p => (p.c, p.Box.lo, p.Box.hi)).OrderBy(b => b.lo.x).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count && boxes[j].lo.x < boxes[i].hi.x; j++)
@@ -98,7 +99,7 @@ namespace UnityEngine
             float best = distance + 1e-6f;
             foreach (var c in Engine.Live<Collider>())
             {
-                Vector3 lo = c.Center - c.Extents, hi = c.Center + c.Extents;
+                var (lo, hi) = c.Box;
                 float near = 0, far = float.MaxValue;
                 bool inside = true;
                 for (int k = 0; k < 3; k++)

@@ -11,14 +11,6 @@ public class ComponentTests
             Engine.Frame();
     }
 
-    static GameObject Make(string name, Vector3 position, Transform parent = null)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent;
-        go.transform.position = position;
-        return go;
-    }
-
     static float Distance(Transform t, Vector3 p) => (t.position - p).magnitude;
 
     [Fact]
@@ -30,8 +22,8 @@ public class ComponentTests
         {
             var path = new GameObject("path");
             foreach (Vector3 p in new[] { new Vector3(0, 0, 20), corner, end })
-                Make("waypoint", p, path.transform);
-            runner = Make("runner", Vector3.zero);
+                Scenes.Make("waypoint", p, path.transform);
+            runner = Scenes.Make("runner", Vector3.zero);
             runner.transform.rotation = Quaternion.Euler(10, 0, 5);
             runner.AddComponent<CharacterController>();
             var walk = runner.AddComponent<waypoint>();
@@ -62,11 +54,11 @@ public class ComponentTests
         GameObject runner = null, bridge = null;
         Game.Scene(() =>
         {
-            bridge = Make("bridge", new Vector3(0, -0.5f, 0));
+            bridge = Scenes.Make("bridge", new Vector3(0, -0.5f, 0));
             bridge.tag = "Moving_Bridge";
             bridge.AddComponent<BoxCollider>().size = new Vector3(10, 1, 10);
-            Make("ground", new Vector3(10, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(10, 1, 10);
-            runner = Make("runner", new Vector3(0, 0.15f, 0));
+            Scenes.Make("ground", new Vector3(10, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(10, 1, 10);
+            runner = Scenes.Make("runner", new Vector3(0, 0.15f, 0));
             runner.AddComponent<GroundHit>();
         });
         var ground = (GroundHit)runner.GetComponent("GroundHit");
@@ -90,14 +82,14 @@ public class ComponentTests
         Material own = new Material(), first = new Material(), second = new Material();
         Game.Scene(() =>
         {
-            var solo = Make("solo", Vector3.zero);
+            var solo = Scenes.Make("solo", Vector3.zero);
             solo.AddComponent<Renderer>().sharedMaterial = own;
             solo.AddComponent<ObjectRenderSorting>().queue = 2000;
-            var group = Make("group", Vector3.zero);
+            var group = Scenes.Make("group", Vector3.zero);
             group.AddComponent<ObjectRenderSorting>().applyToChildren = true;
             foreach (Material m in new[] { first, second })
-                Make("child", Vector3.zero, group.transform).AddComponent<Renderer>().sharedMaterial = m;
-            Make("bare", Vector3.zero).AddComponent<ObjectRenderSorting>();
+                Scenes.Make("child", Vector3.zero, group.transform).AddComponent<Renderer>().sharedMaterial = m;
+            Scenes.Make("bare", Vector3.zero).AddComponent<ObjectRenderSorting>();
         });
         Assert.Equal(2000, own.renderQueue);
         Assert.Equal(3000, first.renderQueue);
@@ -111,10 +103,10 @@ public class ComponentTests
         GameObject plane = null;
         Game.Scene(() =>
         {
-            var camera = Make("camera", Vector3.zero);
+            var camera = Scenes.Make("camera", Vector3.zero);
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>().orthographicSize = 10;
-            plane = Make("plane", Vector3.zero);
+            plane = Scenes.Make("plane", Vector3.zero);
             plane.AddComponent<Plane_ReSize>();
         });
         Frames(1);
@@ -129,8 +121,8 @@ public class ComponentTests
         GameObject orbiter = null;
         Game.Scene(() =>
         {
-            var target = Make("target", new Vector3(5, 0, 5));
-            orbiter = Make("orbiter", new Vector3(15, 2, 5));
+            var target = Scenes.Make("target", new Vector3(5, 0, 5));
+            orbiter = Scenes.Make("orbiter", new Vector3(15, 2, 5));
             orbiter.AddComponent<RotateAround>().target = target.transform;
         });
         Frames(50);

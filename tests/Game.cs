@@ -71,10 +71,13 @@ public class Game
     public static bool In(string tag, string state) =>
         ((Animator)GameObject.FindWithTag(tag).GetComponent("Animator")).GetCurrentAnimatorStateInfo(0).IsName(state);
 
+    /// <summary>The hurdles dropped so far and still active.</summary>
+    public static Transform[] Hurdles() => UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider))
+        .Select(c => ((Component)c).transform).Where(t => t.gameObject.tag == "hurdle").ToArray();
+
     /// <summary>The nearest hurdle ahead of a runner, or null.</summary>
-    public static Transform HurdleAhead(Transform runner) => UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider))
-        .Select(c => ((Component)c).transform).Where(t => t.gameObject.tag == "hurdle" && t.position.x > runner.position.x)
-        .OrderBy(t => t.position.x).FirstOrDefault();
+    public static Transform HurdleAhead(Transform runner) =>
+        Hurdles().Where(t => t.position.x > runner.position.x).OrderBy(t => t.position.x).FirstOrDefault();
 
     /// <summary>Waits until the inner runner is 3 units from the next hurdle, then swipes on the left
     /// half: up over a low one, down under a high one. Returns the hurdle.</summary>

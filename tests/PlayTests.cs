@@ -7,9 +7,6 @@ public class PlayTests
 {
     static Transform Lookpoint => ((Component)Object.FindObjectsOfType(typeof(waypoint_hurdle))[0]).transform;
 
-    static Transform[] Hurdles() => Object.FindObjectsOfType(typeof(BoxCollider)).Select(c => ((Component)c).transform)
-        .Where(t => t.gameObject.tag == "hurdle").ToArray();
-
     static Transform[] Coins() => Object.FindObjectsOfType(typeof(coins)).Select(c => ((Component)c).transform).ToArray();
 
     [Fact]
@@ -77,18 +74,18 @@ public class PlayTests
         game.Pick("Justin", "Mia");
         game.Run("wait 5");
         Assert.True(Lookpoint.position.x > 75);
-        Assert.Empty(Hurdles());
+        Assert.Empty(Game.Hurdles());
         game.Run("wait 3.9");
-        Transform first = Assert.Single(Hurdles());
+        Transform first = Assert.Single(Game.Hurdles());
         Assert.True(first.position.x > 80);
         Assert.Equal(-697.1f, first.position.z, 2);
         Assert.Contains(Coins(), c => c.position.x >= first.position.x && c.position.x < first.position.x + 6);
         game.Run("wait 80");
-        int count = Hurdles().Length;
+        int count = Game.Hurdles().Length;
         float x = Lookpoint.position.x;
         game.Run("wait 10");
         Assert.True(count > 10);
-        Assert.Equal(count, Hurdles().Length);
+        Assert.Equal(count, Game.Hurdles().Length);
         Assert.Equal(x, Lookpoint.position.x);
     }
 
