@@ -22,8 +22,6 @@ public class GroundHit : MonoBehaviour
     {
         float dist = GetDistancce();
         Debug.Log(RuntimeServices.op_Addition("Dis :", dist));
-        // A ray that hits nothing returns distance 0, so ground_hit also stays true in the air
-        // with nothing below.
         if (!(dist > 0.2f))
             this.ground_hit = true;
         else if (ground_hit)
@@ -38,7 +36,8 @@ public class GroundHit : MonoBehaviour
         origin = new Vector3(this.transform.position.x,
             this.transform.position.y - 0.1f, this.transform.position.z);
         Debug.DrawRay(origin, (Vector3.down * 100f), Color.green);
-        Physics.Raycast(origin, Vector3.down, out hit, 100f);
+        if (!Physics.Raycast(origin, Vector3.down, out hit, 100f))
+            return float.PositiveInfinity;
         if (hit.transform != null)
         {
             // Parenting to a moving bridge carries the runner along with it; leaving the bridge

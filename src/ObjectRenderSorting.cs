@@ -36,8 +36,9 @@ public class ObjectRenderSorting : MonoBehaviour
                 {
                     Transform child = (Transform)((enumerator.Current is Transform) ? enumerator.Current : RuntimeServices.Coerce(enumerator.Current, typeof(Transform)));
                     // Writes the shared material, so every object using that material changes too;
-                    // a child without a renderer or material throws here.
-                    child.renderer.sharedMaterial.renderQueue = this.queue;
+                    // a child without a renderer or material is skipped.
+                    if (child.renderer && child.renderer.sharedMaterial)
+                        child.renderer.sharedMaterial.renderQueue = this.queue;
                     UnityRuntimeServices.Update(enumerator, child);
                 }
             }

@@ -23,9 +23,7 @@ public class ai_character : MonoBehaviour
             this.transform.position = this.left_trans;
         else
             this.transform.position = this.rite_trans;
-        // The y force component is the current height, not a scaled direction, so it depends on
-        // where the object was placed.
-        this.rigidbody.AddForce(this.transform.forward.x * 7000, this.transform.position.y, this.transform.forward.z * 7000);
+        this.rigidbody.AddForce(this.transform.forward.x * 7000, this.transform.forward.y * 7000, this.transform.forward.z * 7000);
     }
 
     /// <summary>

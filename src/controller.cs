@@ -171,7 +171,7 @@ public class controller : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the banner only once per scene load; adrun is set true in Start.
+    /// Hides the banner once adrun is set, as Start and each Escape resume do.
     /// </summary>
     public virtual void adrunfun()
     {
@@ -196,6 +196,7 @@ public class controller : MonoBehaviour
                     Time.timeScale = 1;
                     this.isgp = false;
                     // On resume the banner is hidden one second later by adrunfun.
+                    this.adrun = true;
                     this.Invoke("adrunfun", 1);
                 }
                 else if (!this.isgp)
@@ -222,7 +223,7 @@ public class controller : MonoBehaviour
                 this.inner_anim.SetBool("run", true);
             }
         }
-        else if ((!this.isgo) && (!this.isgp))
+        else if (this.run && (!this.isgo) && (!this.isgp))
         {
             this.tame += Time.deltaTime;
             // Score is the time counter rounded up, so 0.1 s already shows 1.

@@ -247,6 +247,7 @@ public class main_menu : MonoBehaviour
 			}
 			else if (issel)
 			{
+				SendMessage("ir");
 				issel = false;
 				isplay = true;
 				chars.SetActive(false);

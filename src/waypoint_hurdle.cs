@@ -121,8 +121,9 @@ public class waypoint_hurdle : MonoBehaviour
 				if (!loop)
 				{
 					aiwen = true;
-					// Stops the repeating create call so nothing spawns once the path ends.
+					// Stops the repeating create call and any coin trail, so nothing spawns once the path ends.
 					CancelInvoke();
+					ccoin = false;
 				}
 				else
 				{

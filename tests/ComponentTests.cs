@@ -72,6 +72,9 @@ public class ComponentTests
         runner.transform.position = new Vector3(10, 3, 0);
         Frames(1);
         Assert.False(ground.ground_hit);
+        runner.transform.position = new Vector3(30, 3, 0);
+        Frames(1);
+        Assert.False(ground.ground_hit);
     }
 
     [Fact]

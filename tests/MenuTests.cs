@@ -53,6 +53,9 @@ public class MenuTests
         Assert.Equal(showcase, Showcase());
         Assert.Contains("button play", game.Run("click 100 700", "wait 0.02", "show"));
         Assert.NotEqual(showcase, Showcase());
+        showcase = Showcase();
+        game.Run("click 640 580", "wait 0.02", "escape", "wait 0.02");
+        Assert.NotEqual(showcase, Showcase());
 
         game.Run("click 640 580", "wait 0.02");
         game.Click("Justin");

@@ -18,7 +18,9 @@ public class PlayTests
         Assert.Null(GameObject.FindWithTag("Vincent"));
         for (int play = 0; play < 3; play++)
         {
-            Assert.Contains("texture help_bg", game.Screen());
+            string help = game.Run("wait 1", "show");
+            Assert.Contains("texture help_bg", help);
+            Assert.Contains("label \"00000\" 50 60", help);
             Assert.Contains("scene play", game.Run("click 640 400", "escape", "click 640 476", "wait 0.02"));
         }
         Assert.DoesNotContain("help_bg", game.Screen());
@@ -80,12 +82,17 @@ public class PlayTests
         Assert.True(first.position.x > 80);
         Assert.Equal(-697.1f, first.position.z, 2);
         Assert.Contains(Coins(), c => c.position.x >= first.position.x && c.position.x < first.position.x + 6);
-        game.Run("wait 80");
-        int count = Game.Hurdles().Length;
+        Transform path = ((waypoint_hurdle)Lookpoint.GetComponent("waypoint_hurdle")).waypoint_parent.transform;
+        Transform end = path.GetChild(path.GetChildCount() - 1);
+        Assert.True(game.Until(() => end.position.x - Lookpoint.position.x < 6, 90));
+        Lookpoint.SendMessage("churdle");
+        game.Run("wait 1");
+        int count = Game.Hurdles().Length, coins = Coins().Length;
         float x = Lookpoint.position.x;
         game.Run("wait 10");
         Assert.True(count > 10);
         Assert.Equal(count, Game.Hurdles().Length);
+        Assert.Equal(coins, Coins().Length);
         Assert.Equal(x, Lookpoint.position.x);
     }
 
