@@ -121,7 +121,8 @@ public class waypoint_hurdle : MonoBehaviour
 				if (!loop)
 				{
 					aiwen = true;
-					// Stops the repeating create call and any coin trail, so nothing spawns once the path ends.
+					// Stops the repeating create call and any coin trail, so nothing spawns once the path
+					// ends.
 					CancelInvoke();
 					ccoin = false;
 				}
