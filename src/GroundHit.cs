@@ -20,7 +20,7 @@ public class GroundHit : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        float dist = GetDistancce();
+        float dist = GetDistance();
         Debug.Log(RuntimeServices.op_Addition("Dis :", dist));
         if (!(dist > 0.2f))
             this.ground_hit = true;
@@ -28,7 +28,7 @@ public class GroundHit : MonoBehaviour
             this.ground_hit = false;
     }
 
-    public virtual float GetDistancce()
+    public virtual float GetDistance()
     {
         RaycastHit hit;
         Vector3 origin;

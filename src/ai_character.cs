@@ -10,7 +10,7 @@ public class ai_character : MonoBehaviour
 {
     private Animator anim;
     private Vector3 left_trans;
-    private Vector3 rite_trans;
+    private Vector3 right_trans;
 
     public ai_character() { }
 
@@ -18,11 +18,11 @@ public class ai_character : MonoBehaviour
     {
         this.anim = (Animator)this.GetComponent("Animator");
         this.left_trans = new Vector3(-415, -35.19231f, -1285);
-        this.rite_trans = new Vector3(-343, -35.19231f, -1360);
+        this.right_trans = new Vector3(-343, -35.19231f, -1360);
         if (this.gameObject.name == "Alexis" || this.gameObject.name == "Vincent")
             this.transform.position = this.left_trans;
         else
-            this.transform.position = this.rite_trans;
+            this.transform.position = this.right_trans;
         this.rigidbody.AddForce(this.transform.forward.x * 7000, this.transform.forward.y * 7000, this.transform.forward.z * 7000);
     }
 

@@ -17,16 +17,16 @@ public class controller : MonoBehaviour
     private Vector2 start_pos;
     private Vector2 direction;
     private Vector3 look_point;
-    private Vector3 outer_transform;
-    private Vector3 inner_transform;
+    private Vector3 outer_position;
+    private Vector3 inner_position;
     private float native_width;
     private float native_height;
     private float inner_y;
     private float outer_y;
-    private float tame;
+    private float time_counter;
     private int score;
     private int hscore;
-    private int cc;
+    private int coin_count;
     private bool isgo;
     private bool isgp;
     private bool run;
@@ -81,8 +81,8 @@ public class controller : MonoBehaviour
             this.help_show = true;
         this.inner_man = PlayerPrefs.GetString("inner");
         this.outer_man = PlayerPrefs.GetString("outer");
-        this.inner_transform = new Vector3(2.818604f, 674.3f, -672.5226f);
-        this.outer_transform = new Vector3(-26.64838f, 674.3f, -721.7266f);
+        this.inner_position = new Vector3(2.818604f, 674.3f, -672.5226f);
+        this.outer_position = new Vector3(-26.64838f, 674.3f, -721.7266f);
         this.inner_y = 127.21f;
         this.outer_y = 128.59f;
         this.inner = GameObject.FindWithTag(this.inner_man);
@@ -101,11 +101,11 @@ public class controller : MonoBehaviour
         // at this point.
         this.inner.SendMessage("set_inner");
         this.outer.SendMessage("set_outer");
-        this.inner.transform.position = this.inner_transform;
+        this.inner.transform.position = this.inner_position;
         var temp = this.inner.transform.eulerAngles;
         temp.y = this.inner_y;
         this.inner.transform.eulerAngles = temp;
-        this.outer.transform.position = this.outer_transform;
+        this.outer.transform.position = this.outer_position;
         var temp1 = this.outer.transform.eulerAngles;
         temp1.y = this.outer_y;
         this.outer.transform.eulerAngles = temp1;
@@ -164,10 +164,10 @@ public class controller : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("sound") == 0)
             this.audio.PlayOneShot(this.coin_audio);
-        this.cc++;
+        this.coin_count++;
         // Each coin adds 5 to the time counter, so it adds 5 points to the score as well as one to
         // the coin count.
-        this.tame += 5;
+        this.time_counter += 5;
     }
 
     /// <summary>
@@ -225,9 +225,9 @@ public class controller : MonoBehaviour
         }
         else if (this.run && (!this.isgo) && (!this.isgp))
         {
-            this.tame += Time.deltaTime;
+            this.time_counter += Time.deltaTime;
             // Score is the time counter rounded up, so 0.1 s already shows 1.
-            this.score = Mathf.CeilToInt(this.tame);
+            this.score = Mathf.CeilToInt(this.time_counter);
         }
         // The collider follows the animation state: full 1.6 when running, 0.7 when sliding, 0.35
         // when jumping, lifted by the animator curves.
@@ -433,7 +433,7 @@ public class controller : MonoBehaviour
                 GUI.Label(new Rect(50, 170, 100, 30), RuntimeServices.op_Addition("0", this.hscore.ToString()), this.ls);
             else
                 GUI.Label(new Rect(50, 170, 100, 30), this.hscore.ToString(), this.ls);
-            GUI.Label(new Rect(1120, 70, 100, 30), ((this.cc).ToString()), ls);
+            GUI.Label(new Rect(1120, 70, 100, 30), ((this.coin_count).ToString()), ls);
         }
     }
 

@@ -41,9 +41,9 @@ public class main_menu : MonoBehaviour
 
 	public GUIStyle no;
 
-	private string fname;
+	private string first_pick;
 
-	private string lname;
+	private string second_pick;
 
 	public Texture title;
 
@@ -100,7 +100,7 @@ public class main_menu : MonoBehaviour
 	{
 		// Each character not among the two picks is told to step back once it has moved in past z
 		// = -18; the flag is cleared 0.1 s later by back_false.
-		if (fname != "Justin" && lname != "Justin")
+		if (first_pick != "Justin" && second_pick != "Justin")
 		{
 			if (!(chars1.transform.localPosition.z >= -18f))
 			{
@@ -108,7 +108,7 @@ public class main_menu : MonoBehaviour
 				StartCoroutine(back_false(justin));
 			}
 		}
-		if (fname != "Mia" && lname != "Mia")
+		if (first_pick != "Mia" && second_pick != "Mia")
 		{
 			if (!(chars4.transform.localPosition.z >= -18f))
 			{
@@ -116,7 +116,7 @@ public class main_menu : MonoBehaviour
 				StartCoroutine(back_false(mia));
 			}
 		}
-		if (fname != "Alexis" && lname != "Alexis")
+		if (first_pick != "Alexis" && second_pick != "Alexis")
 		{
 			if (!(chars2.transform.localPosition.z >= -18f))
 			{
@@ -124,7 +124,7 @@ public class main_menu : MonoBehaviour
 				StartCoroutine(back_false(alexis));
 			}
 		}
-		if (fname != "Vincent" && lname != "Vincent")
+		if (first_pick != "Vincent" && second_pick != "Vincent")
 		{
 			if (!(chars3.transform.localPosition.z >= -18f))
 			{
@@ -140,92 +140,93 @@ public class main_menu : MonoBehaviour
 			{
 				// Clicks only count on the select screen, and a character already picked is
 				// ignored so the same one can't fill both slots.
-				if (((Component)hit.collider).gameObject.name.Equals("Justin") && issel && fname != "Justin" && lname != "Justin")
+				if (((Component)hit.collider).gameObject.name.Equals("Justin") && issel && first_pick != "Justin" && second_pick != "Justin")
 				{
 					if (PlayerPrefs.GetInt("sound") == 0)
 					{
 						audio.PlayOneShot(click_sound);
 					}
 					// The two picks act as a queue of two: a third pick drops the oldest, so
-					// picking Justin, Mia, then Alexis leaves fname = Mia and lname = Alexis.
-					if (fname == null)
+					// picking Justin, Mia, then Alexis leaves first_pick = Mia and second_pick =
+					// Alexis.
+					if (first_pick == null)
 					{
-						fname = "Justin";
+						first_pick = "Justin";
 					}
-					else if (lname == null)
+					else if (second_pick == null)
 					{
-						lname = "Justin";
+						second_pick = "Justin";
 					}
 					else
 					{
-						fname = lname;
-						lname = "Justin";
+						first_pick = second_pick;
+						second_pick = "Justin";
 					}
 					justin.SetBool("step", true);
 					StartCoroutine(step_false(justin));
 				}
-				else if (((Component)hit.collider).gameObject.name.Equals("Mia") && issel && fname != "Mia" && lname != "Mia")
+				else if (((Component)hit.collider).gameObject.name.Equals("Mia") && issel && first_pick != "Mia" && second_pick != "Mia")
 				{
 					if (PlayerPrefs.GetInt("sound") == 0)
 					{
 						audio.PlayOneShot(click_sound);
 					}
-					if (fname == null)
+					if (first_pick == null)
 					{
-						fname = "Mia";
+						first_pick = "Mia";
 					}
-					else if (lname == null)
+					else if (second_pick == null)
 					{
-						lname = "Mia";
+						second_pick = "Mia";
 					}
 					else
 					{
-						fname = lname;
-						lname = "Mia";
+						first_pick = second_pick;
+						second_pick = "Mia";
 					}
 					mia.SetBool("step", true);
 					StartCoroutine(step_false(mia));
 				}
-				else if (((Component)hit.collider).gameObject.name.Equals("Alexis") && issel && fname != "Alexis" && lname != "Alexis")
+				else if (((Component)hit.collider).gameObject.name.Equals("Alexis") && issel && first_pick != "Alexis" && second_pick != "Alexis")
 				{
 					if (PlayerPrefs.GetInt("sound") == 0)
 					{
 						audio.PlayOneShot(click_sound);
 					}
-					if (fname == null)
+					if (first_pick == null)
 					{
-						fname = "Alexis";
+						first_pick = "Alexis";
 					}
-					else if (lname == null)
+					else if (second_pick == null)
 					{
-						lname = "Alexis";
+						second_pick = "Alexis";
 					}
 					else
 					{
-						fname = lname;
-						lname = "Alexis";
+						first_pick = second_pick;
+						second_pick = "Alexis";
 					}
 					alexis.SetBool("step", true);
 					StartCoroutine(step_false(alexis));
 				}
-				else if (((Component)hit.collider).gameObject.name.Equals("Vincent") && issel && fname != "Vincent" && lname != "Vincent")
+				else if (((Component)hit.collider).gameObject.name.Equals("Vincent") && issel && first_pick != "Vincent" && second_pick != "Vincent")
 				{
 					if (PlayerPrefs.GetInt("sound") == 0)
 					{
 						audio.PlayOneShot(click_sound);
 					}
-					if (fname == null)
+					if (first_pick == null)
 					{
-						fname = "Vincent";
+						first_pick = "Vincent";
 					}
-					else if (lname == null)
+					else if (second_pick == null)
 					{
-						lname = "Vincent";
+						second_pick = "Vincent";
 					}
 					else
 					{
-						fname = lname;
-						lname = "Vincent";
+						first_pick = second_pick;
+						second_pick = "Vincent";
 					}
 					vincent.SetBool("step", true);
 					StartCoroutine(step_false(vincent));
@@ -263,16 +264,16 @@ public class main_menu : MonoBehaviour
 	/// <summary>
 	/// Pulses the "step" bool for 0.1 s so the animator sees a one-off trigger.
 	/// </summary>
-	public virtual IEnumerator step_false(Animator jiji)
+	public virtual IEnumerator step_false(Animator anim)
 	{
 		yield return new WaitForSeconds(0.1f);
-		jiji.SetBool("step", false);
+		anim.SetBool("step", false);
 	}
 
-	public virtual IEnumerator back_false(Animator jiji)
+	public virtual IEnumerator back_false(Animator anim)
 	{
 		yield return new WaitForSeconds(0.1f);
-		jiji.SetBool("back", false);
+		anim.SetBool("back", false);
 	}
 
 	/// <summary>
@@ -342,16 +343,16 @@ public class main_menu : MonoBehaviour
 			}
 			// Next only appears once both slots are filled; the picks go to the play scene through
 			// PlayerPrefs as "inner" and "outer".
-			if (fname != null && lname != null && GUI.Button(new Rect(1050f, 650f, 218f, 103f), string.Empty, next))
+			if (first_pick != null && second_pick != null && GUI.Button(new Rect(1050f, 650f, 218f, 103f), string.Empty, next))
 			{
 				if (PlayerPrefs.GetInt("sound") == 0)
 				{
 					audio.PlayOneShot(click_sound);
 				}
-				Debug.Log(fname);
-				Debug.Log(lname);
-				PlayerPrefs.SetString("inner", fname);
-				PlayerPrefs.SetString("outer", lname);
+				Debug.Log(first_pick);
+				Debug.Log(second_pick);
+				PlayerPrefs.SetString("inner", first_pick);
+				PlayerPrefs.SetString("outer", second_pick);
 				Application.LoadLevel("play");
 			}
 		}

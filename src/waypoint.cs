@@ -22,7 +22,7 @@ public class waypoint : MonoBehaviour
 
 	public bool loop;
 
-	private bool aiwen;
+	private bool arrived;
 
 	private bool run;
 
@@ -81,7 +81,7 @@ public class waypoint : MonoBehaviour
 		Vector3 eulerAngles2 = transform.eulerAngles;
 		eulerAngles2.z = 0f;
 		transform.eulerAngles = eulerAngles2;
-		if (!run || aiwen)
+		if (!run || arrived)
 		{
 			return;
 		}
@@ -101,11 +101,11 @@ public class waypoint : MonoBehaviour
 		{
 			if (point == waypoint_parent.transform.GetChildCount() - 1)
 			{
-				// At the last waypoint a looping path restarts at 0; otherwise aiwen stops
+				// At the last waypoint a looping path restarts at 0; otherwise arrived stops
 				// movement for good.
 				if (!loop)
 				{
-					aiwen = true;
+					arrived = true;
 				}
 				else
 				{

@@ -24,13 +24,13 @@ public class waypoint_hurdle : MonoBehaviour
 
 	public bool loop;
 
-	private bool aiwen;
+	private bool arrived;
 
 	private bool run;
 
-	private bool ccoin;
+	private bool coin_trail;
 
-	private bool nh;
+	private bool in_no_hurdle;
 
 	public float delay;
 
@@ -60,8 +60,9 @@ public class waypoint_hurdle : MonoBehaviour
 
 	public virtual void create()
 	{
-		// nh is set while inside an object named "no-hurdle", which blocks new spawns there.
-		if (!nh)
+		// in_no_hurdle is set while inside an object named "no-hurdle", which blocks new spawns
+		// there.
+		if (!in_no_hurdle)
 		{
 			bdelay = UnityEngine.Random.Range(0f, 2.6f);
 			Invoke("churdle", bdelay);
@@ -76,7 +77,7 @@ public class waypoint_hurdle : MonoBehaviour
 		Instantiate(hurdles[hurdle_num], new Vector3(transform.position.x, hurdles[hurdle_num].transform.position.y, transform.position.z), Quaternion.Euler(transform.localEulerAngles));
 		// For 0.5 s after a hurdle, one coin drops every tenth frame, so the trail length depends
 		// on frame rate.
-		ccoin = true;
+		coin_trail = true;
 		Invoke("no_coin", 0.5f);
 	}
 
@@ -92,13 +93,13 @@ public class waypoint_hurdle : MonoBehaviour
 
 	public virtual void no_coin()
 	{
-		ccoin = false;
+		coin_trail = false;
 	}
 
 	public virtual void Update()
 	{
 		// Coin spawning runs before the run check, so a trail still finishes after movement stops.
-		if (ccoin)
+		if (coin_trail)
 		{
 			ccount++;
 			if (ccount % 10 == 0)
@@ -106,7 +107,7 @@ public class waypoint_hurdle : MonoBehaviour
 				Instantiate(coin, new Vector3(transform.position.x, coin.transform.position.y, transform.position.z), Quaternion.identity);
 			}
 		}
-		if (!run || aiwen)
+		if (!run || arrived)
 		{
 			return;
 		}
@@ -120,11 +121,11 @@ public class waypoint_hurdle : MonoBehaviour
 			{
 				if (!loop)
 				{
-					aiwen = true;
+					arrived = true;
 					// Stops the repeating create call and any coin trail, so nothing spawns once the path
 					// ends.
 					CancelInvoke();
-					ccoin = false;
+					coin_trail = false;
 				}
 				else
 				{
@@ -142,7 +143,7 @@ public class waypoint_hurdle : MonoBehaviour
 	{
 		if (((Component)((Component)other).collider).gameObject.name == "no-hurdle")
 		{
-			nh = true;
+			in_no_hurdle = true;
 		}
 	}
 
@@ -150,7 +151,7 @@ public class waypoint_hurdle : MonoBehaviour
 	{
 		if (((Component)((Component)other).collider).gameObject.name == "no-hurdle")
 		{
-			nh = false;
+			in_no_hurdle = false;
 		}
 	}
 }
