@@ -31,9 +31,7 @@ public class GroundHit : MonoBehaviour
     public virtual float GetDistance()
     {
         RaycastHit hit;
-        Vector3 origin;
-        hit = default(RaycastHit);
-        origin = new Vector3(this.transform.position.x,
+        Vector3 origin = new Vector3(this.transform.position.x,
             this.transform.position.y - 0.1f, this.transform.position.z);
         Debug.DrawRay(origin, (Vector3.down * 100f), Color.green);
         if (!Physics.Raycast(origin, Vector3.down, out hit, 100f))

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -34,7 +33,7 @@ public class ObjectRenderSorting : MonoBehaviour
                 IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
                 while (enumerator.MoveNext())
                 {
-                    Transform child = (Transform)((enumerator.Current is Transform) ? enumerator.Current : RuntimeServices.Coerce(enumerator.Current, typeof(Transform)));
+                    Transform child = (Transform)enumerator.Current;
                     // Writes the shared material, so every object using that material changes too;
                     // a child without a renderer or material is skipped.
                     if (child.renderer && child.renderer.sharedMaterial)

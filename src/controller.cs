@@ -433,7 +433,7 @@ public class controller : MonoBehaviour
                 GUI.Label(new Rect(50, 170, 100, 30), RuntimeServices.op_Addition("0", this.hscore.ToString()), this.ls);
             else
                 GUI.Label(new Rect(50, 170, 100, 30), this.hscore.ToString(), this.ls);
-            GUI.Label(new Rect(1120, 70, 100, 30), ((this.coin_count).ToString()), ls);
+            GUI.Label(new Rect(1120, 70, 100, 30), this.coin_count.ToString(), ls);
         }
     }
 

@@ -135,12 +135,12 @@ public class main_menu : MonoBehaviour
 		if (Input.GetMouseButtonDown(0))
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hit = default(RaycastHit);
+			RaycastHit hit;
 			if (Physics.Raycast(ray, out hit, 200f))
 			{
 				// Clicks only count on the select screen, and a character already picked is
 				// ignored so the same one can't fill both slots.
-				if (((Component)hit.collider).gameObject.name.Equals("Justin") && issel && first_pick != "Justin" && second_pick != "Justin")
+				if (hit.collider.gameObject.name.Equals("Justin") && issel && first_pick != "Justin" && second_pick != "Justin")
 				{
 					if (PlayerPrefs.GetInt("sound") == 0)
 					{
@@ -165,7 +165,7 @@ public class main_menu : MonoBehaviour
 					justin.SetBool("step", true);
 					StartCoroutine(step_false(justin));
 				}
-				else if (((Component)hit.collider).gameObject.name.Equals("Mia") && issel && first_pick != "Mia" && second_pick != "Mia")
+				else if (hit.collider.gameObject.name.Equals("Mia") && issel && first_pick != "Mia" && second_pick != "Mia")
 				{
 					if (PlayerPrefs.GetInt("sound") == 0)
 					{
@@ -187,7 +187,7 @@ public class main_menu : MonoBehaviour
 					mia.SetBool("step", true);
 					StartCoroutine(step_false(mia));
 				}
-				else if (((Component)hit.collider).gameObject.name.Equals("Alexis") && issel && first_pick != "Alexis" && second_pick != "Alexis")
+				else if (hit.collider.gameObject.name.Equals("Alexis") && issel && first_pick != "Alexis" && second_pick != "Alexis")
 				{
 					if (PlayerPrefs.GetInt("sound") == 0)
 					{
@@ -209,7 +209,7 @@ public class main_menu : MonoBehaviour
 					alexis.SetBool("step", true);
 					StartCoroutine(step_false(alexis));
 				}
-				else if (((Component)hit.collider).gameObject.name.Equals("Vincent") && issel && first_pick != "Vincent" && second_pick != "Vincent")
+				else if (hit.collider.gameObject.name.Equals("Vincent") && issel && first_pick != "Vincent" && second_pick != "Vincent")
 				{
 					if (PlayerPrefs.GetInt("sound") == 0)
 					{
@@ -282,13 +282,13 @@ public class main_menu : MonoBehaviour
 	/// </summary>
 	public virtual void OnGUI()
 	{
-		float scaleX = (float)Screen.width / native_width;
-		float scaleY = (float)Screen.height / native_height;
+		float scaleX = Screen.width / native_width;
+		float scaleY = Screen.height / native_height;
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, new Vector3(scaleX, scaleY, 1f));
 		if (isplay)
 		{
 			// 640 is half of the 1280 native width, so the title is centred horizontally.
-			GUI.DrawTexture(new Rect((float)(640 - title.width / 2), 10f, (float)title.width, (float)title.height), title);
+			GUI.DrawTexture(new Rect(640 - title.width / 2, 10f, title.width, title.height), title);
 			if (GUI.Button(new Rect(430f, 510f, 420f, 147f), string.Empty, play))
 			{
 				SendMessage("ci");
@@ -329,7 +329,7 @@ public class main_menu : MonoBehaviour
 		}
 		else if (issel)
 		{
-			GUI.DrawTexture(new Rect((float)(640 - sel.width / 2), 10f, (float)sel.width, (float)sel.height), sel);
+			GUI.DrawTexture(new Rect(640 - sel.width / 2, 10f, sel.width, sel.height), sel);
 			if (GUI.Button(new Rect(10f, 650f, 218f, 103f), string.Empty, back))
 			{
 				SendMessage("ir");
@@ -359,7 +359,7 @@ public class main_menu : MonoBehaviour
 		else if (isquit)
 		{
 			// Centred on the native centre point 640, 400.
-			GUI.DrawTexture(new Rect((float)(640 - quit_bg.width / 2), (float)(400 - quit_bg.height / 2), (float)quit_bg.width, (float)quit_bg.height), quit_bg);
+			GUI.DrawTexture(new Rect(640 - quit_bg.width / 2, 400 - quit_bg.height / 2, quit_bg.width, quit_bg.height), quit_bg);
 			if (GUI.Button(new Rect(400f, 400f, 200f, 174f), string.Empty, yes))
 			{
 				Application.Quit();

@@ -35,14 +35,14 @@ public class player_controller : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Component)((Component)other).collider).gameObject.tag.Equals("hurdle"))
+		if (other.collider.gameObject.tag.Equals("hurdle"))
 		{
 			Camera.main.gameObject.SendMessage("death", gameObject);
 		}
-		else if (((Component)((Component)other).collider).gameObject.tag.Equals("coin"))
+		else if (other.collider.gameObject.tag.Equals("coin"))
 		{
-			((Component)((Component)other).collider).gameObject.transform.parent.gameObject.SetActive(false);
-			Instantiate(parti, ((Component)((Component)other).collider).gameObject.transform.position, Quaternion.identity);
+			other.collider.gameObject.transform.parent.gameObject.SetActive(false);
+			Instantiate(parti, other.collider.gameObject.transform.position, Quaternion.identity);
 			// Death and coin counting are passed to a script on the main camera by message name.
 			Camera.main.gameObject.SendMessage("coin_pick", gameObject);
 		}

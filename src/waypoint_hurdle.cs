@@ -141,7 +141,7 @@ public class waypoint_hurdle : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Component)((Component)other).collider).gameObject.name == "no-hurdle")
+		if (other.collider.gameObject.name == "no-hurdle")
 		{
 			in_no_hurdle = true;
 		}
@@ -149,7 +149,7 @@ public class waypoint_hurdle : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (((Component)((Component)other).collider).gameObject.name == "no-hurdle")
+		if (other.collider.gameObject.name == "no-hurdle")
 		{
 			in_no_hurdle = false;
 		}

@@ -1,6 +1,5 @@
 // Stand-in for the UnityScript runtime that the converted scripts call (Boo.Lang.Runtime and
 // UnityScript.Lang); no package serves them.
-using System;
 using System.Collections;
 
 namespace Boo.Lang.Runtime
@@ -8,7 +7,6 @@ namespace Boo.Lang.Runtime
     public static class RuntimeServices
     {
         public static string op_Addition(string left, object right) => left + right;
-        public static object Coerce(object value, Type type) => type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
     }
 }
 
