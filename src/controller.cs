@@ -393,10 +393,10 @@ public class controller : MonoBehaviour
         {
             if (this.help_show)
             {
-                GUI.DrawTexture(new Rect(0, 0, 1280, 800), this.help_bg);
+                GUI.DrawTexture(new Rect(0, 0, this.native_width, this.native_height), this.help_bg);
                 // The full-screen invisible button dismisses help with one tap anywhere and counts
                 // one more view.
-                if (GUI.Button(new Rect(0, 0, 1280, 800), string.Empty, this.ls))
+                if (GUI.Button(new Rect(0, 0, this.native_width, this.native_height), string.Empty, this.ls))
                 {
                     PlayerPrefs.SetInt("pcount", PlayerPrefs.GetInt("pcount") + 1);
                     this.help_show = false;
